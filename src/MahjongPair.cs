@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class MahjongPair {
+	public MahjongPiece piece1;
+    public MahjongPiece piece2;
+
+	public MahjongPair(MahjongPiece piece1, MahjongPiece piece2){
+		this.piece1 = piece1;
+		this.piece2 = piece2;
+	}
+
+    /// <summary>
+    /// Order does not matter: (a,b) equals (b,a). Casting throws if bObj is not a MahjongPair.
+    /// </summary>
+    public override bool Equals(object bObj){
+    	MahjongPair oBoardCoord = (MahjongPair)bObj;
+    	return (oBoardCoord.piece1 == piece1 && oBoardCoord.piece2 == piece2) || (oBoardCoord.piece1 == piece2 && oBoardCoord.piece2 == piece1);
+	}
+
+       public override int GetHashCode() {
+        return base.GetHashCode();
+    }
+
+}
