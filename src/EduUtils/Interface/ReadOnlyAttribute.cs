@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace EduUtils.Interface
+{
+    /// <summary>
+    /// Marks a field that the inspector shows but does not let anyone edit.
+    /// </summary>
+    public class ReadOnlyAttribute : PropertyAttribute
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace EduUtils.Visual
+{
+    /// <summary>
+    /// The camera's behaviour; PawsGame moves its transform.
+    /// </summary>
+    public class EDUCam : MonoBehaviour
+    {
+    }
+}
