@@ -416,8 +416,8 @@ public class findThePicture : MainGameScript
                     curEffect.transform.position = new Vector3(buttons[buttonChosen].transform.position.x, buttons[buttonChosen].transform.position.y - 0.5f, 0.0f);
                     nano.GetComponent<ObjectSequence>().CurrentChildIndex = 1;
 
-                    // After a correct answer canClick stays true, so selection remains open during
-                    // the 1.5 s delay.
+                    // Picking closes until the next round's syllable has played.
+                    canClick = false;
                     Invoke("reloadGame", 1.5f);
 
                 }
