@@ -132,10 +132,16 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sends a mouse message (OnMouseDown, OnMouseUp, OnMouseUpAsButton) to the object's scripts.
+        /// Sends a mouse message (OnMouseDown, OnMouseUp, OnMouseUpAsButton) to the object's scripts;
+        /// as in Unity, an object whose colliders are all disabled is not hit by the pointer.
         /// </summary>
         public static void SendMouse(GameObject target, string message)
         {
+            Collider2D[] colliders = target.GetComponents<Collider2D>();
+            if (colliders.Length > 0 && Array.TrueForAll(colliders, c => !c.enabled))
+            {
+                return;
+            }
             foreach (Component c in target.components.ToArray())
             {
                 if (c is MonoBehaviour && !c.destroyed)
