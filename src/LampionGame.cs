@@ -84,11 +84,8 @@ public class LampionGame : MainGameScript {
             if(lampion.GetComponent<ObjectSequence>().CurrentChildIndex>0)
             {
                 lampion.GetComponent<ObjectSequence>().CurrentChildIndex -=1;
-                sManager.Play(goodFXClip);
-                Destroy(other);
             }
-            // This runs even when the inner branch already ran, so a bonus at index above 0 plays
-            // the sound twice and calls Destroy twice on the same object.
+            // Every bonus plays the good sound once and is destroyed once, whatever its index.
             sManager.Play(goodFXClip);
             Destroy(other);
         }
