@@ -102,6 +102,7 @@ public class AiurelCart : MainGameScript
             Debug.Log("reload");
             dead = true;
             body.isKinematic = true;
+            body.velocity = Vector2.zero;
             // Resets the cart rotation before it is placed back at its start position.
             body.transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
 
