@@ -33,8 +33,8 @@ public class PieClock : MainGameScript {
     /// </summary>
     public int[] rotateCounter = new int[4];
     /// <summary>
-    /// Per-oven gate set by the clickN methods once the clock has grown in; it is cleared on the
-    /// first click, so each oven takes at most one click per game.
+    /// Per-oven gate set by the clickN methods once the clock has grown in; it is cleared on a
+    /// click and set again when that click's pie is replaced by a fresh one.
     /// </summary>
     public bool[] canClickOnOven = new bool[4];
     /// <summary>
@@ -483,9 +483,6 @@ public class PieClock : MainGameScript {
 
                     if(DificultyLevel.SelectedDifficulty == 1)
                     {
-                        // Each oven is clicked once, which gives at most 2 good pies on easy and 4
-                        // on other levels, so these targets are reached only if canClickOnOven is
-                        // set again elsewhere.
                         if(goodPiesCount == 15)// complete all pies - medium
                         {
                             Debug.Log("END GAME GOOD");
@@ -533,7 +530,7 @@ public class PieClock : MainGameScript {
                     }
                 }
 
-                // The pie hides after 0.9 s so its good, burnt or plain frame shows first.
+                // The good, burnt or plain pie shows for 0.9 s, then a fresh plain pie replaces it.
                 Invoke("makePieDisapear0", 0.9f);
 
             }
@@ -753,19 +750,27 @@ public class PieClock : MainGameScript {
 
     void makePieDisapear0()
     {
-        pies[0].SetActive(false);
+        pies[0].GetComponent<ObjectSequence>().CurrentChildIndex = 0;
+        ovenDoors[0].Play("idle_usa_cuptor",0);
+        canClickOnOven[0] = true;
     }
     void makePieDisapear1()
     {
-        pies[1].SetActive(false);
+        pies[1].GetComponent<ObjectSequence>().CurrentChildIndex = 0;
+        ovenDoors[1].Play("idle_usa_cuptor",0);
+        canClickOnOven[1] = true;
     }
     void makePieDisapear2()
     {
-        pies[2].SetActive(false);
+        pies[2].GetComponent<ObjectSequence>().CurrentChildIndex = 0;
+        ovenDoors[2].Play("idle_usa_cuptor",0);
+        canClickOnOven[2] = true;
     }
     void makePieDisapear3()
     {
-        pies[3].SetActive(false);
+        pies[3].GetComponent<ObjectSequence>().CurrentChildIndex = 0;
+        ovenDoors[3].Play("idle_usa_cuptor",0);
+        canClickOnOven[3] = true;
     }
 
 
