@@ -1,14 +1,8 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class AiurelCartTests
 {
-    private static int Sounds(string clip)
-    {
-        return GameObject.Find("SoundManager").GetComponents<AudioSource>().Count(s => s.clip.name == clip);
-    }
-
     [Fact]
     public void TheCountdownEventStartsTheCartRollingWithTheCameraFollowing()
     {
@@ -36,7 +30,7 @@ public class AiurelCartTests
         float up = body.velocity.y;
         Play.Do("key Space 0.02");
         Assert.True(body.velocity.y < up);
-        Assert.Equal(2, Sounds("jumpFX"));
+        Assert.Equal(2, Play.Sounds("jumpFX"));
         Play.Do("send aiurel TweenEvent upDone");
         Assert.Equal("jumping_down", aiurel.state);
     }
@@ -49,10 +43,10 @@ public class AiurelCartTests
         Play.Do("send countdown TweenEvent go", "wait 1.5");
         Assert.Null(Play.Obj("baloon0"));
         Assert.NotNull(GameObject.Find("pop(Clone)"));
-        Assert.Equal(1, Sounds("goodFX"));
+        Assert.Equal(1, Play.Sounds("goodFX"));
         Assert.Equal(-1f, bar.position.y, 3);
         Play.Do("wait 2.5");
-        Assert.Equal(3, Sounds("goodFX"));
+        Assert.Equal(3, Play.Sounds("goodFX"));
         Assert.Equal(0f, bar.position.y, 3);
     }
 

@@ -9,11 +9,6 @@ public class CangooBellyTests
 {
     private static readonly float[] HoleX = { -7.2f, -2.315268f, 2.604732f, 7.274732f, -4.825268f, -0.2252679f, 4.914732f };
 
-    private static int Sounds(string clip)
-    {
-        return GameObject.Find("SoundManager").GetComponents<AudioSource>().Count(s => s.clip.name == clip);
-    }
-
     private static bool Near(float a, params float[] b)
     {
         return b.Any(v => Math.Abs(a - v) < 0.001f);
@@ -60,7 +55,7 @@ public class CangooBellyTests
         while (Play.Result == -1 && Time.time < 200f)
         {
             Play.Do("wait 0.02");
-            int score = Sounds("goodFX");
+            int score = Play.Sounds("goodFX");
             foreach (GameObject up in new[] { GameObject.Find("aiurel(Clone)"), GameObject.Find("kangoo(Clone)") })
             {
                 if (up != null && seen.Add(up) && Near(up.transform.position.y, 1.0515f, -4.202464f))
@@ -73,7 +68,7 @@ public class CangooBellyTests
             Hit("aiurel(Clone)");
         }
         Assert.Equal(1, Play.Result);
-        Assert.Equal(17, Sounds("goodFX"));
+        Assert.Equal(17, Play.Sounds("goodFX"));
         Assert.Equal(new[] { 5f, 4f, 3f, 2f, 1f }, gap.Select(g => (float)Math.Round(g)));
     }
 
@@ -84,15 +79,15 @@ public class CangooBellyTests
         while (Play.Result == -1 && Time.time < 100f)
         {
             Play.Do("wait 0.02");
-            Hit(Sounds("goodFX") < 3 ? "aiurel(Clone)" : "kangoo(Clone)");
-            if (Sounds("badFX") == 1)
+            Hit(Play.Sounds("goodFX") < 3 ? "aiurel(Clone)" : "kangoo(Clone)");
+            if (Play.Sounds("badFX") == 1)
             {
                 Assert.False(Play.Obj("heart2").activeSelf);
                 Assert.True(Play.Obj("heart1").activeSelf);
             }
         }
         Assert.Equal(0, Play.Result);
-        Assert.Equal(2, Sounds("badFX"));
+        Assert.Equal(2, Play.Sounds("badFX"));
         Assert.False(Play.Obj("heart0").activeSelf);
     }
 
@@ -101,9 +96,9 @@ public class CangooBellyTests
     {
         Play.Start("CangooBelly");
         Play.Do("wait 1.04", "click aiurel(Clone)");
-        Assert.Equal(0, Sounds("goodFX"));
+        Assert.Equal(0, Play.Sounds("goodFX"));
         Play.Do("wait 0.2", "click aiurel(Clone)", "click aiurel(Clone)");
-        Assert.Equal(1, Sounds("goodFX"));
+        Assert.Equal(1, Play.Sounds("goodFX"));
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,11 +6,6 @@ using Xunit;
 /// </summary>
 public class ConnectGameTests
 {
-    private static int Sounds(string clip)
-    {
-        return GameObject.Find("SoundManager").GetComponents<AudioSource>().Count(s => s.clip.name == clip);
-    }
-
     /// <summary>
     /// One turn each per column: the player's candy slides and drops, then the computer's.
     /// </summary>
@@ -33,17 +27,17 @@ public class ConnectGameTests
         Assert.Equal(-0.915f, candy.position.x, 3);
         Assert.False(candy.GetComponent<Rigidbody2D>().isKinematic);
         Play.Do("click col3", "wait 1.4");
-        Assert.Equal(1, Sounds("clickFX"));
+        Assert.Equal(1, Play.Sounds("clickFX"));
         Assert.Equal(-3.25f, candy.position.y, 2);
         Transform computer = Play.Obj("candy_computer(Clone)").transform;
         Assert.Equal(new Vector3(-8.65f, 4.46f, 0f), computer.position);
         Play.Do("wait 0.4");
         Assert.Equal(-4.575f, computer.position.x, 3);
         Play.Do("click col3", "wait 1.5");
-        Assert.Equal(1, Sounds("clickFX"));
+        Assert.Equal(1, Play.Sounds("clickFX"));
         Assert.Equal(-3.25f, computer.position.y, 2);
         Play.Do("click col3");
-        Assert.Equal(2, Sounds("clickFX"));
+        Assert.Equal(2, Play.Sounds("clickFX"));
     }
 
     [Fact]
@@ -52,13 +46,13 @@ public class ConnectGameTests
         Play.Start("ConnectGame");
         Turns(4, 1, 1, 5, 2, 4, 0, 5, 5, 2, 3);
         Play.Do("click col3", "wait 0.4");
-        Assert.Equal(11, Sounds("clickFX"));
+        Assert.Equal(11, Play.Sounds("clickFX"));
         Turns(0, 1, 2, 0);
         Assert.Equal(-1, Play.Result);
         Play.Do("wait 0.2");
         Assert.Equal(0, Play.Result);
-        Assert.Equal(15, Sounds("clickFX"));
-        Assert.Equal(0, Sounds("badFX"));
+        Assert.Equal(15, Play.Sounds("clickFX"));
+        Assert.Equal(0, Play.Sounds("badFX"));
     }
 
     [Fact]
@@ -70,7 +64,7 @@ public class ConnectGameTests
         Play.Do("click col2", "wait 1.34");
         Assert.True(Play.Obj("candy_aiurel(Clone)").GetComponent<_2dxFX_Negative>().enabled);
         Assert.NotNull(GameObject.Find("effect(Clone)"));
-        Assert.Equal(1, Sounds("goodFX"));
+        Assert.Equal(1, Play.Sounds("goodFX"));
         Assert.Equal(-1, Play.Result);
         Play.Do("wait 1");
         Assert.Equal(1, Play.Result);
@@ -98,7 +92,7 @@ public class ConnectGameTests
         Play.Start("ConnectGame");
         Turns(4, 0, 5, 1);
         Play.Do("click col2", "wait 3.2");
-        Assert.Equal(1, Sounds("badFX"));
+        Assert.Equal(1, Play.Sounds("badFX"));
         Assert.True(Play.Obj("candy_computer(Clone)").GetComponent<_2dxFX_Negative>().enabled);
         Assert.Equal(-1, Play.Result);
         Play.Do("wait 1");

@@ -6,11 +6,6 @@ using Xunit;
 
 public class FeatherFallTests
 {
-    private static uint Frame(string name)
-    {
-        return Play.Obj(name).GetComponent<ObjectSequence>().CurrentChildIndex;
-    }
-
     private static bool Lit(int i)
     {
         return Play.Obj("small" + i / 9 + "_" + i % 9).activeSelf;
@@ -28,9 +23,9 @@ public class FeatherFallTests
         bool wanted = !asked;
         for (int g = 0; g < 3 && feather != null; g++)
         {
-            if (Frame("main" + g) == feather.GetComponent<ObjectSequence>().CurrentChildIndex)
+            if (Play.Frame("main" + g) == feather.GetComponent<ObjectSequence>().CurrentChildIndex)
             {
-                wanted = asked != Lit(9 * g + (int)Frame("number" + g));
+                wanted = asked != Lit(9 * g + (int)Play.Frame("number" + g));
             }
         }
         if (feather == null || feather.transform.position.y < aiurel.position.y - 1.1f || (wanted ? Math.Abs(d) < 0.1f : Math.Abs(d) > 1.3f))
@@ -54,11 +49,6 @@ public class FeatherFallTests
         }
     }
 
-    private static int Sounds(string clip)
-    {
-        return GameObject.Find("SoundManager").GetComponents<AudioSource>().Count(s => s.clip.name == clip);
-    }
-
     [Fact]
     public void ThreeDifferentKindsAreAskedWithCountsUpTo5EasyAnd9Hard()
     {
@@ -67,9 +57,9 @@ public class FeatherFallTests
         {
             Play.Start("FeatherFall", i % 2, i);
             Play.Do("wait 0.02");
-            Assert.Equal(3, new[] { Frame("main0"), Frame("main1"), Frame("main2") }.Distinct().Count());
+            Assert.Equal(3, new[] { Play.Frame("main0"), Play.Frame("main1"), Play.Frame("main2") }.Distinct().Count());
             Assert.False(Lit(26));
-            uint count = new[] { Frame("number0"), Frame("number1"), Frame("number2") }.Max();
+            uint count = new[] { Play.Frame("number0"), Play.Frame("number1"), Play.Frame("number2") }.Max();
             Assert.True(count <= 4 + 4 * (i % 2));
             most = Math.Max(most, count);
         }
@@ -99,7 +89,7 @@ public class FeatherFallTests
         Play.Start("FeatherFall");
         Until(() => Enumerable.Range(0, 27).Count(Lit) == 1, true);
         Assert.True(Lit(0) || Lit(9) || Lit(18));
-        Assert.Equal(1, Sounds("goodFX"));
+        Assert.Equal(1, Play.Sounds("goodFX"));
         Assert.Equal("down_aiurel", Play.Obj("animator").GetComponent<Animator>().state);
         Assert.NotNull(GameObject.Find("effect(Clone)"));
     }
@@ -110,7 +100,7 @@ public class FeatherFallTests
         Play.Start("FeatherFall");
         Until(() => !Play.Obj("heart2").activeSelf, false);
         Assert.Equal("sad_aiurel", Play.Obj("animator").GetComponent<Animator>().state);
-        Assert.Equal(1, Sounds("badFX"));
+        Assert.Equal(1, Play.Sounds("badFX"));
         Until(() => !Play.Obj("heart0").activeSelf, false);
         Play.Do("wait 0.9");
         Assert.Equal(-1, Play.Result);
@@ -122,7 +112,7 @@ public class FeatherFallTests
     public void AllThreeGroupsFullWins1sLater()
     {
         Play.Start("FeatherFall");
-        Until(() => Enumerable.Range(0, 27).Count(Lit) == 3 + Frame("number0") + Frame("number1") + Frame("number2"), true);
+        Until(() => Enumerable.Range(0, 27).Count(Lit) == 3 + Play.Frame("number0") + Play.Frame("number1") + Play.Frame("number2"), true);
         Play.Do("wait 0.9");
         Assert.Equal(-1, Play.Result);
         Play.Do("wait 0.2");

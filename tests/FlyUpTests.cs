@@ -1,21 +1,15 @@
-using System.Linq;
 using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class FlyUpTests
 {
-    private static int Sounds(string clip)
-    {
-        return GameObject.Find("SoundManager").GetComponents<AudioSource>().Count(s => s.clip.name == clip);
-    }
-
     /// <summary>
     /// Plays frame by frame until the n-th boost sound, and returns the flyer's speed up.
     /// </summary>
     private static float Boost(int n)
     {
-        for (int i = 0; i < 300 && (i == 0 || Sounds("forceFX") < n); i++)
+        for (int i = 0; i < 300 && (i == 0 || Play.Sounds("forceFX") < n); i++)
         {
             Play.Do("wait 0.02");
         }
@@ -81,7 +75,7 @@ public class FlyUpTests
         float y = aiurel.transform.position.y;
         Assert.True(parachute.activeSelf);
         Assert.NotNull(GameObject.Find("rain(Clone)"));
-        Assert.Equal(1, Sounds("stormFX"));
+        Assert.Equal(1, Play.Sounds("stormFX"));
         Assert.Equal(0u, aiurel.GetComponent<ObjectSequence>().CurrentChildIndex);
         Play.Do("wait 4.48");
         Assert.True(aiurel.transform.position.y < y - 12f);

@@ -1,15 +1,9 @@
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class IndianCopyTests
 {
     private static readonly string[] Kinds = { "bluza", "pantaloni", "fata", "pana" };
-
-    private static uint Frame(string name)
-    {
-        return Play.Obj(name).GetComponent<ObjectSequence>().CurrentChildIndex;
-    }
 
     /// <summary>
     /// Starts the game with the seed and returns the model's four frames.
@@ -18,7 +12,7 @@ public class IndianCopyTests
     {
         Play.Start("IndianCopy", 0, seed);
         Play.Do("wait 0.1");
-        return "" + Frame("indian0") + Frame("indian1") + Frame("indian2") + Frame("indian3");
+        return "" + Play.Frame("indian0") + Play.Frame("indian1") + Play.Frame("indian2") + Play.Frame("indian3");
     }
 
     private static void Dress(int kind, uint frame)
@@ -71,7 +65,7 @@ public class IndianCopyTests
         {
             Dress(k, (uint)(4 - k));
             Assert.True(Play.Obj("aiurel" + k).activeSelf);
-            Assert.Equal((uint)(4 - k), Frame("aiurel" + k));
+            Assert.Equal((uint)(4 - k), Play.Frame("aiurel" + k));
         }
         Assert.NotNull(GameObject.Find("clickEffect(Clone)"));
     }
@@ -82,7 +76,7 @@ public class IndianCopyTests
         Model(1);
         for (int k = 0; k < 4; k++)
         {
-            Dress(k, Frame("indian" + k));
+            Dress(k, Play.Frame("indian" + k));
         }
         Play.Do("click done", "wait 1.4");
         Assert.Equal(-1, Play.Result);
@@ -98,7 +92,7 @@ public class IndianCopyTests
         for (uint i = 1; i <= 3; i++)
         {
             Assert.Equal(-1, Play.Result);
-            Dress(0, (Frame("indian0") + i) % 5);
+            Dress(0, (Play.Frame("indian0") + i) % 5);
             Play.Do("click done");
             Assert.Equal(3 - (int)i, Lives());
         }
@@ -111,10 +105,10 @@ public class IndianCopyTests
         Model(1);
         Play.Do("click done");
         Assert.Equal(3, Lives());
-        Dress(0, (Frame("indian0") + 1) % 5);
+        Dress(0, (Play.Frame("indian0") + 1) % 5);
         Play.Do("click done", "click done", "wait 0.5", "click done");
         Assert.Equal(2, Lives());
-        Dress(1, (Frame("indian1") + 1) % 5);
+        Dress(1, (Play.Frame("indian1") + 1) % 5);
         Play.Do("click done");
         Assert.Equal(1, Lives());
     }

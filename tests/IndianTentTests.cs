@@ -25,11 +25,6 @@ public class IndianTentTests
         return "piece" + level + "_" + i;
     }
 
-    private static uint Frame(string piece)
-    {
-        return Play.Obj(piece).GetComponent<ObjectSequence>().CurrentChildIndex;
-    }
-
     private static float Alpha(GameObject go)
     {
         return go.GetComponent<SpriteRenderer>().color.a;
@@ -49,7 +44,7 @@ public class IndianTentTests
             Assert.Equal(pieces * 2, lvl.transform.childCount);
             for (int i = 0; i < pieces; i++)
             {
-                Assert.InRange(Frame(Piece(level, i)), 0u, (uint)pieces - 1);
+                Assert.InRange(Play.Frame(Piece(level, i)), 0u, (uint)pieces - 1);
                 Assert.Equal(0f, Alpha(GameObject.Find(i.ToString())));
             }
         }
@@ -67,8 +62,8 @@ public class IndianTentTests
             GameObject piece = Play.Obj(Piece(level, i));
             Play.Do("click " + piece.name);
             Assert.Equal(0.3f, Alpha(piece.GetComponent<ObjectSequence>().CurrentChild), 3);
-            Play.Do("click " + Frame(piece.name));
-            Assert.Equal(1f, Alpha(GameObject.Find(Frame(piece.name).ToString())));
+            Play.Do("click " + Play.Frame(piece.name));
+            Assert.Equal(1f, Alpha(GameObject.Find(Play.Frame(piece.name).ToString())));
             Assert.False(piece.activeSelf);
         }
         Play.Do("wait 1.4");
@@ -82,13 +77,13 @@ public class IndianTentTests
     {
         int level = Open(0);
         string piece = Piece(level, 0);
-        string wrong = ((Frame(piece) + 1) % 6).ToString();
+        string wrong = ((Play.Frame(piece) + 1) % 6).ToString();
         Play.Do("click " + piece, "click " + wrong, "click " + wrong, "click " + Piece(level, 1));
         Assert.False(Play.Obj("heart2").activeSelf);
         Assert.True(Play.Obj("heart1").activeSelf);
         Assert.Equal(0f, Alpha(GameObject.Find(wrong)));
         Assert.Equal(1f, Alpha(Play.Obj(Piece(level, 1)).GetComponent<ObjectSequence>().CurrentChild));
-        Play.Do("click " + Frame(piece));
+        Play.Do("click " + Play.Frame(piece));
         Assert.False(Play.Obj(piece).activeSelf);
         Assert.True(Play.Obj(Piece(level, 1)).activeSelf);
     }
@@ -102,7 +97,7 @@ public class IndianTentTests
         for (uint i = 1; i <= 3; i++)
         {
             Assert.Equal(-1, Play.Result);
-            Play.Do("click " + (Frame(piece) + i) % 8);
+            Play.Do("click " + (Play.Frame(piece) + i) % 8);
         }
         Assert.Equal(0, Play.Result);
     }

@@ -1,4 +1,3 @@
-using System.Linq;
 using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
@@ -8,11 +7,6 @@ public class LampionGameTests
     private static uint Damage()
     {
         return Play.Obj("lampion").GetComponent<ObjectSequence>().CurrentChildIndex;
-    }
-
-    private static int Sounds(string clip)
-    {
-        return GameObject.Find("SoundManager").GetComponents<AudioSource>().Count(s => s.clip.name == clip);
     }
 
     [Fact]
@@ -38,7 +32,7 @@ public class LampionGameTests
         Assert.NotNull(GameObject.Find("poof(Clone)"));
         Assert.Equal(1u, Damage());
         Assert.False(Play.Obj("heart2").activeSelf);
-        Assert.Equal(1, Sounds("badFX"));
+        Assert.Equal(1, Play.Sounds("badFX"));
         Assert.Equal(-1, Play.Result);
     }
 
@@ -64,7 +58,7 @@ public class LampionGameTests
         Play.Do("wait 2.4");
         Assert.Null(Play.Obj("GlowBlue1"));
         Assert.Equal(0u, Damage());
-        Assert.Equal(2, Sounds("goodFX"));
+        Assert.Equal(2, Play.Sounds("goodFX"));
     }
 
     [Fact]

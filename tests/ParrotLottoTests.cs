@@ -6,11 +6,6 @@ using Xunit;
 
 public class ParrotLottoTests
 {
-    private static uint Frame(string name)
-    {
-        return Play.Obj(name).GetComponent<ObjectSequence>().CurrentChildIndex;
-    }
-
     private static bool Outlined(string card)
     {
         GameObject frame = Play.Obj(card).GetComponent<ObjectSequence>().CurrentChild;
@@ -36,8 +31,8 @@ public class ParrotLottoTests
         List<string> cards = new List<string>();
         for (int k = 0; k < 5; k++)
         {
-            bool match = Frame("down" + k) == Frame("up" + round)
-                && (difficulty == 0 || Frame("circleDown" + k) == Frame("numberUpperUp" + round));
+            bool match = Play.Frame("down" + k) == Play.Frame("up" + round)
+                && (difficulty == 0 || Play.Frame("circleDown" + k) == Play.Frame("numberUpperUp" + round));
             if (Play.Obj("down" + k).activeSelf && match == right)
             {
                 cards.Add("down" + k);
@@ -71,7 +66,7 @@ public class ParrotLottoTests
         Assert.NotNull(GameObject.Find("effect(Clone)"));
         Play.Do("wait 0.5");
         Assert.True(Play.Obj("full0").activeSelf);
-        Assert.Equal(Frame("up0") / 4, Frame("full0"));
+        Assert.Equal(Play.Frame("up0") / 4, Play.Frame("full0"));
         Play.Do("wait 1");
         Assert.True(Play.Obj(card).activeSelf);
         Assert.True(Outlined("up1"));
@@ -83,7 +78,7 @@ public class ParrotLottoTests
     {
         Play.Start("ParrotLotto", 1);
         Play.Do("wait 0.02");
-        string near = Cards(0, false, 1).First(c => Frame(c) == Frame("up0"));
+        string near = Cards(0, false, 1).First(c => Play.Frame(c) == Play.Frame("up0"));
         Play.Do("click " + near);
         Assert.Equal("bad_papagal", State());
         Assert.Equal(2, Lives());
@@ -92,7 +87,7 @@ public class ParrotLottoTests
         Assert.Equal("good_papagal", State());
         Assert.False(Play.Obj("circleDown" + card[4]).activeSelf);
         Assert.True(Play.Obj("circleUpperDown0").activeSelf);
-        Assert.Equal(Frame("numberUpperUp0"), Frame("circleUpperDown0"));
+        Assert.Equal(Play.Frame("numberUpperUp0"), Play.Frame("circleUpperDown0"));
     }
 
     [Theory]

@@ -25,11 +25,6 @@ public class PipeGameTests
         return Cell(cell).CurrentChild.GetComponent<SpriteRenderer>().sprite.name;
     }
 
-    private static int Sounds(string clip)
-    {
-        return GameObject.Find("SoundManager").GetComponents<AudioSource>().Count(s => s.clip.name == clip);
-    }
-
     [Fact]
     public void CellsStartOnRandomPiecesBeforeTheLast()
     {
@@ -56,7 +51,7 @@ public class PipeGameTests
             Play.Do("click cell00");
             Assert.Equal(i % 6, cell.CurrentChildIndex);
         }
-        Assert.Equal(6 - (int)first, Sounds("clickFX"));
+        Assert.Equal(6 - (int)first, Play.Sounds("clickFX"));
     }
 
     [Fact]
@@ -86,7 +81,7 @@ public class PipeGameTests
         Assert.False(Play.Obj("hearts").activeSelf);
         Play.Do("click cell20");
         Assert.True(Play.Obj("hearts").activeSelf);
-        Assert.Equal(1, Sounds("endFX"));
+        Assert.Equal(1, Play.Sounds("endFX"));
         uint piece = Cell("cell00").CurrentChildIndex;
         Play.Do("click cell00", "wait 0.9");
         Assert.Equal(piece, Cell("cell00").CurrentChildIndex);

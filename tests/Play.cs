@@ -1,4 +1,6 @@
+using System.Linq;
 using EduUtils.Interface;
+using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
@@ -29,5 +31,18 @@ public static class Play
     public static GameObject Obj(string name)
     {
         return Engine.FindInScene(name);
+    }
+
+    public static uint Frame(string name)
+    {
+        return Obj(name).GetComponent<ObjectSequence>().CurrentChildIndex;
+    }
+
+    /// <summary>
+    /// How many times the clip has been played through the SoundManager.
+    /// </summary>
+    public static int Sounds(string clip)
+    {
+        return GameObject.Find("SoundManager").GetComponents<AudioSource>().Count(s => s.clip.name == clip);
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
@@ -48,11 +47,6 @@ public class PopcornCatcherTests
         }
     }
 
-    private static int Sounds(string clip)
-    {
-        return GameObject.Find("SoundManager").GetComponents<AudioSource>().Count(s => s.clip.name == clip);
-    }
-
     [Fact]
     public void ACornFallsEvery1_5s()
     {
@@ -88,7 +82,7 @@ public class PopcornCatcherTests
         Assert.Equal(frame, Play.Obj("smallCorn0").GetComponent<ObjectSequence>().CurrentChildIndex);
         Assert.False(Play.Obj("smallCorn1").activeSelf);
         Assert.Equal("eating_aiurel", Play.Obj("aiurel").GetComponent<Animator>().state);
-        Assert.Equal(1, Sounds("goodFX"));
+        Assert.Equal(1, Play.Sounds("goodFX"));
     }
 
     [Fact]
@@ -109,7 +103,7 @@ public class PopcornCatcherTests
         Play.Start("PopcornCatcher");
         Until(() => !Play.Obj("heart2").activeSelf, false);
         Assert.Equal("bad_aiurel", Play.Obj("aiurel").GetComponent<Animator>().state);
-        Assert.Equal(1, Sounds("badFX"));
+        Assert.Equal(1, Play.Sounds("badFX"));
         Assert.Equal(-1, Play.Result);
         Until(() => Play.Result != -1, false);
         Assert.Equal(0, Play.Result);

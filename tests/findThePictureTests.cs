@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
@@ -27,11 +26,6 @@ public class findThePictureTests
         return Played().Last(c => c.name.StartsWith("syllable"));
     }
 
-    private static uint Frame(string name)
-    {
-        return Play.Obj(name).GetComponent<ObjectSequence>().CurrentChildIndex;
-    }
-
     /// <summary>
     /// The button over the picture of the syllable played, or over one of the others.
     /// </summary>
@@ -39,7 +33,7 @@ public class findThePictureTests
     {
         int g = int.Parse(Syllable().name.Substring(8));
         return "button" + Enumerable.Range(0, 3).First(k =>
-            (Frame("picture" + k) >= Blocks[g] && Frame("picture" + k) < Blocks[g + 1]) == right);
+            (Play.Frame("picture" + k) >= Blocks[g] && Play.Frame("picture" + k) < Blocks[g + 1]) == right);
     }
 
     [Fact]
@@ -60,7 +54,7 @@ public class findThePictureTests
         Play.Start("findThePicture");
         Play.Do("wait 1.1", "click button1");
         Assert.True(Play.Obj("highlight1").activeSelf);
-        Assert.Equal("word" + Frame("picture1"), Played().Last().name);
+        Assert.Equal("word" + Play.Frame("picture1"), Played().Last().name);
         Play.Do("click button2");
         Assert.False(Play.Obj("highlight1").activeSelf);
         Assert.True(Play.Obj("highlight2").activeSelf);
@@ -76,7 +70,7 @@ public class findThePictureTests
         {
             Play.Do("wait 1.1");
             Play.Do("click " + Button(true), "click check");
-            Assert.Equal(1u, Frame("nano"));
+            Assert.Equal(1u, Play.Frame("nano"));
             Assert.Equal(round, Count("goodFX"));
             Play.Do("wait 1.46");
             Assert.Equal(round, Count("syllable"));
@@ -91,7 +85,7 @@ public class findThePictureTests
         Play.Start("findThePicture");
         Play.Do("wait 1.1");
         Play.Do("click " + Button(false), "click check");
-        Assert.Equal(2u, Frame("nano"));
+        Assert.Equal(2u, Play.Frame("nano"));
         Assert.False(Play.Obj("heart2").activeSelf);
         Play.Do("click check");
         Assert.True(Play.Obj("heart1").activeSelf);
