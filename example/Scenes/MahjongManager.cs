@@ -9,8 +9,6 @@ public static partial class Scenes
     /// Two levels, "levela" with the pieces a0 to a5 and "levelb" with b0 to b3; pieces 2k and
     /// 2k+1 are a pair and the last piece of each level lies under its first. Frame 2k of a
     /// piece's letters is the capital, 2k+1 the small letter of one kind, its clip named by it.
-    /// The levels come before SCRIPT, so their Start runs first in the first frame and the first
-    /// "SoundManager" object holds the sounds of level a.
     /// </summary>
     public static void MahjongManager()
     {

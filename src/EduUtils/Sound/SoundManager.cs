@@ -4,14 +4,15 @@ using UnityEngine;
 namespace EduUtils.Sound
 {
     /// <summary>
-    /// The game's sounds, in named layers whose volume reaches their sounds. One manager at a time:
-    /// reset() forgets it, getInstance() makes a new one where there is none.
+    /// The game's sounds, in named layers whose volume reaches their sounds, played on the scene's
+    /// "SoundManager" object. One manager at a time: reset() forgets it, getInstance() makes a new
+    /// one where there is none.
     /// </summary>
     public class SoundManager
     {
         private static SoundManager instance;
 
-        private readonly GameObject speaker = new GameObject("SoundManager");
+        private readonly GameObject speaker = GameObject.Find("SoundManager") ?? new GameObject("SoundManager");
         private readonly Dictionary<string, SoundLayer> layers = new Dictionary<string, SoundLayer>();
         private readonly List<AudibleSound> playing = new List<AudibleSound>();
 
