@@ -1,5 +1,4 @@
 using System.Linq;
-using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +11,7 @@ public class PieClockTests
 
     private static uint Pie(int i)
     {
-        return Play.Obj("pie" + i).GetComponent<ObjectSequence>().CurrentChildIndex;
+        return Play.Frame("pie" + i);
     }
 
     [Fact]
