@@ -103,7 +103,7 @@ public static class Host
     /// <summary>
     /// The object's active state, position, current frame and animator state, where it has them.
     /// </summary>
-    public static string Show(GameObject target)
+    private static string Show(GameObject target)
     {
         string text = target.name + " active=" + target.activeInHierarchy + " position=" + target.transform.position;
         ObjectSequence sequence = target.GetComponent<ObjectSequence>();

@@ -217,8 +217,7 @@ namespace UnityEngine
 
     public enum ForceMode2D
     {
-        Force,
-        Impulse
+        Force
     }
 
     /// <summary>
@@ -229,7 +228,6 @@ namespace UnityEngine
     {
         public bool isKinematic;
         public Vector2 velocity;
-        public float gravityScale = 1f;
 
         public Vector2 position
         {
@@ -255,7 +253,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A force acts over one physics step; an impulse at once. A kinematic body takes neither.
+        /// A force acts over one physics step; a kinematic body takes none.
         /// </summary>
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
@@ -263,7 +261,7 @@ namespace UnityEngine
             {
                 return;
             }
-            velocity = velocity + force * (mode == ForceMode2D.Force ? Engine.Step : 1f);
+            velocity = velocity + force * Engine.Step;
         }
     }
 
@@ -271,6 +269,11 @@ namespace UnityEngine
     {
         public const float Gravity = -9.81f;
         public const float ContactSlop = 0.01f;
+
+        /// <summary>
+        /// The pairs of colliders overlapping after the last step.
+        /// </summary>
+        internal static HashSet<KeyValuePair<Collider2D, Collider2D>> contacts = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
 
         public static void Step(float dt)
         {
@@ -306,7 +309,7 @@ namespace UnityEngine
         {
             if (!body.isKinematic)
             {
-                body.velocity = body.velocity + new Vector2(0f, Gravity * body.gravityScale * dt);
+                body.velocity = body.velocity + new Vector2(0f, Gravity * dt);
             }
             if (body.velocity.x == 0f && body.velocity.y == 0f)
             {
@@ -353,8 +356,8 @@ namespace UnityEngine
         /// </summary>
         private static void Triggers(List<Collider2D> colliders)
         {
-            HashSet<KeyValuePair<Collider2D, Collider2D>> previous = new HashSet<KeyValuePair<Collider2D, Collider2D>>(Engine.Contacts);
-            Engine.Contacts.Clear();
+            HashSet<KeyValuePair<Collider2D, Collider2D>> previous = contacts;
+            contacts = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
             List<KeyValuePair<Collider2D, Collider2D>> entered = new List<KeyValuePair<Collider2D, Collider2D>>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -376,7 +379,7 @@ namespace UnityEngine
                     if (boundsA.Intersects(b.bounds))
                     {
                         KeyValuePair<Collider2D, Collider2D> pair = new KeyValuePair<Collider2D, Collider2D>(a, b);
-                        Engine.Contacts.Add(pair);
+                        contacts.Add(pair);
                         if (!previous.Contains(pair))
                         {
                             entered.Add(pair);

@@ -25,7 +25,6 @@ namespace UnityEngine
         private static List<GameObject> objects = new List<GameObject>();
         private static List<ScheduledCall> invokes = new List<ScheduledCall>();
         private static List<Object> toDestroy = new List<Object>();
-        private static HashSet<KeyValuePair<Collider2D, Collider2D>> contacts = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
         private static bool building;
         private static long frames;
 
@@ -52,7 +51,7 @@ namespace UnityEngine
             objects = new List<GameObject>();
             invokes = new List<ScheduledCall>();
             toDestroy = new List<Object>();
-            contacts.Clear();
+            Physics.contacts.Clear();
             frames = 0;
             Time.time = 0f;
             Time.deltaTime = 0f;
@@ -396,8 +395,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        internal static HashSet<KeyValuePair<Collider2D, Collider2D>> Contacts { get { return contacts; } }
     }
 
     public static class Time

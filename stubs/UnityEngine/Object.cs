@@ -78,8 +78,6 @@ namespace UnityEngine
         private bool active = true;
         private Transform myTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
