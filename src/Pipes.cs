@@ -150,6 +150,14 @@ public class PipeGame : MainGameScript
                     }
             }
         }
+        else
+        {
+            // Nothing flows while the start pipe is turned away, so every pipe shows empty.
+            foreach (ObjectSequence pipeParent in allPipeParents)
+            {
+                pipeParent.CurrentChild.GetComponent<SpriteRenderer>().sprite = emptySprites[pipeParent.CurrentChildIndex];
+            }
+        }
     }
 
     private void showHeadAndHearts()
@@ -170,8 +178,8 @@ public class PipeGame : MainGameScript
     }
 
     /// <summary>
-    /// Follows output to input from the first pipe until no pipe touches the current output. This
-    /// relies on the path not looping back, or the while loop never ends.
+    /// Follows output to input from the first pipe until no pipe touches the current output. A pipe
+    /// joins the chain once, so a path that loops back ends there.
     /// </summary>
     private List<Pipe> getConnectedPipes(Pipe firstPipe)
     {
@@ -188,12 +196,14 @@ public class PipeGame : MainGameScript
 
 
         Pipe lastPipe = firstPipe;
+        otherPipes.Remove(firstPipe);
         while (getConnectedPipe(lastPipe, otherPipes) != null)
         {
             // The lookup runs a second time on purpose, because it assigns inputIndex on the pipe
             // it finds.
             lastPipe = getConnectedPipe(lastPipe, otherPipes);
             result.Add(lastPipe);
+            otherPipes.Remove(lastPipe);
         }
 
         return result;

@@ -67,6 +67,23 @@ public class PipeGameTests
         Assert.Equal(new[] { "fullLR", "fullBL", "fullTR" }, new[] { "cell01", "cell11", "cell10" }.Select(Look));
         Play.Do("click cell11");
         Assert.Equal(new[] { "fullLR", "fullLR", "emptyTR" }, new[] { "cell01", "cell11", "cell10" }.Select(Look));
+        Play.Do("click cell01");
+        Assert.Equal(new[] { "emptyTB", "emptyLR" }, new[] { "cell01", "cell11" }.Select(Look));
+    }
+
+    [Fact]
+    public void ARingBackToTheStartPieceShowsFullAndPlaysOn()
+    {
+        Play.Start("PipeGame");
+        // The water enters cell01 from below, where cell00 meets it.
+        Play.Obj("start").transform.position = new Vector3(-0.5f, 0.5f, 0f);
+        Play.Do("wait 0.02");
+        Turn("cell01", 4);
+        Turn("cell11", 5);
+        Turn("cell10", 2);
+        Turn("cell00", 3);
+        Assert.Equal(new[] { "fullRB", "fullBL", "fullLT", "fullTR" }, new[] { "cell01", "cell11", "cell10", "cell00" }.Select(Look));
+        Assert.Equal(-1, Play.Result);
     }
 
     [Fact]
