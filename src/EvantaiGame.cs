@@ -132,7 +132,8 @@ public class EvantaiGame : MainGameScript {
                 for(int i=0;i<colorSmall.Length;i++)
                 {
                     // back is attached to every item tween, so it runs once per item. Each call
-                    // just resets the list, so running it again does no harm.
+                    // keeps only the button of a drawer that is open, so running it again does no
+                    // harm.
                     colorSmall[i].transform.DOMove(new Vector3(colorSmall[i].transform.position.x-2.6f,colorSmall[i].transform.position.y,0),0.2f).OnComplete(back);
                 }
                 isOut = false;
@@ -252,7 +253,8 @@ public class EvantaiGame : MainGameScript {
 
     private void back()
     {
-        nowOpen = new List<GameObject>();
+        // A drawer opened while this one slid shut keeps its button, the last one added.
+        nowOpen.RemoveRange(0, isOut ? nowOpen.Count - 1 : nowOpen.Count);
     }
 
     private void colorTheEvantai(GameObject target,MouseEventType type)

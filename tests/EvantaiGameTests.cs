@@ -35,6 +35,17 @@ public class EvantaiGameTests
     }
 
     [Fact]
+    public void ADrawerOpenedWhileAnotherSlidesShutClosesAgain()
+    {
+        Play.Start("EvantaiGame");
+        Play.Do("wait 0.1", "click formBtn", "wait 0.3", "click formBtn", "wait 0.04", "click colorBtn", "wait 0.3");
+        Assert.Equal(-8f, X("color0"), 3);
+        Play.Do("click colorBtn", "wait 0.3");
+        Assert.Equal(-10.6f, X("color0"), 3);
+        Assert.False(Locked("formBtn") || Locked("flowerBtn") || Locked("snurBtn"));
+    }
+
+    [Fact]
     public void AColourTintsTheFanAndAShapeFlowerOrCordShowsItsFrame()
     {
         Play.Start("EvantaiGame");
