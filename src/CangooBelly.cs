@@ -230,10 +230,14 @@ public class CangooBelly : MainGameScript
 			
 			else
 			{
-				// die(0) is called when decreaseLifes returns 0.
+				// The last life lost stops every tween and repeating call before die(0), as a win
+				// does.
 				if(lifeHUD.decreaseLifes() == 0)
 				{
 					Debug.Log("end game bad");
+					canClick = false;
+					CancelInvoke();
+					DOTween.KillAll(false);
 					die(0);
 				}
 				else

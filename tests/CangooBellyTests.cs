@@ -89,6 +89,14 @@ public class CangooBellyTests
         Assert.Equal(0, Play.Result);
         Assert.Equal(2, Play.Sounds("badFX"));
         Assert.False(Play.Obj("heart0").activeSelf);
+        GameObject[] left = { GameObject.Find("aiurel(Clone)"), GameObject.Find("kangoo(Clone)") };
+        // The scene runs on after die(0) until the host leaves it.
+        for (int i = 0; i < 300; i++)
+        {
+            Engine.Frame();
+        }
+        Assert.Same(left[0], GameObject.Find("aiurel(Clone)"));
+        Assert.Same(left[1], GameObject.Find("kangoo(Clone)"));
     }
 
     [Fact]
