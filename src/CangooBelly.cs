@@ -32,6 +32,7 @@ public class CangooBelly : MainGameScript
 	private int splashNr; //ce excrementa e
 	
 	public int counter; //aiurei
+	private int lastSpawnCounter;
 	
 	private bool canClick = true;
 	
@@ -83,27 +84,29 @@ public class CangooBelly : MainGameScript
 		randNr = posRand.getRandom();
 		Randomizer ranTypeRand = new Randomizer(0, 1, true);
 		
-		// At set scores the spawn timer restarts with a shorter interval, from 5 s down to 1 s;
-		// CancelInvoke also stops any pending destroySplash.
-		if(counter == 3)
+		// The first spawn at a set score restarts the spawn timer with a shorter interval, from
+		// 5 s down to 1 s; CancelInvoke also stops any pending destroySplash.
+		bool newScore = counter != lastSpawnCounter;
+		lastSpawnCounter = counter;
+		if(counter == 3 && newScore)
 		{
 			CancelInvoke();
 			InvokeRepeating("slideUp", 5f, 4f);
 		}
 		
-		else if(counter == 5)
+		else if(counter == 5 && newScore)
 		{
 			CancelInvoke();
 			InvokeRepeating("slideUp", 4f, 3f);
 		}
 		
-		else if(counter == 7)
+		else if(counter == 7 && newScore)
 		{
 			CancelInvoke();
 			InvokeRepeating("slideUp", 3f, 2f);
 		}
 		
-		else if(counter == 10)
+		else if(counter == 10 && newScore)
 		{
 			CancelInvoke();
 			InvokeRepeating("slideUp", 2f, 1f);
