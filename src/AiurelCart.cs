@@ -104,10 +104,20 @@ public class AiurelCart : MainGameScript
             body.isKinematic = true;
             body.velocity = Vector2.zero;
             // Resets the cart rotation before it is placed back at its start position.
-            body.transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+            body.transform.rotation = Quaternion.identity;
 
             cart.transform.position = cartInitPos;
             bar.position = new Vector3(bar.position.x, progressBarInitialY, 0);
+            // Balloons popped before the reload stand again, so the bar can fill once more.
+            foreach (var e in baloons)
+            {
+                if (!e.gameObject.activeSelf)
+                {
+                    e.gameObject.SetActive(true);
+                    e.enabled = true;
+                    e.TriggerEntered += baloonHit;
+                }
+            }
 
             Camera.main.transform.position = new Vector3(cart.transform.position.x + cameraOffset,
                     Camera.main.transform.position.y, Camera.main.transform.position.z);
@@ -127,13 +137,13 @@ public class AiurelCart : MainGameScript
     void baloonHit(ColliderEventSystem trigger, Collider2D other)
     {
         // Unsubscribing and disabling first keep one balloon from counting twice before it is
-        // destroyed.
+        // hidden.
         trigger.TriggerEntered -= baloonHit;
         trigger.enabled = false;
-        Instantiate(baloonPopEffectPrefab, trigger.transform.position, new Quaternion());
+        Instantiate(baloonPopEffectPrefab, trigger.transform.position, Quaternion.identity);
         sManager.Play(goodFXClip);
 
-        Destroy(trigger.gameObject);
+        trigger.gameObject.SetActive(false);
 
         float b = bar.position.y + progressBarIncreaseValue;
 

@@ -41,7 +41,7 @@ public class AiurelCartTests
         Play.Start("AiurelCart");
         Transform bar = Play.Obj("bar").transform;
         Play.Do("send countdown TweenEvent go", "wait 1.5");
-        Assert.Null(Play.Obj("baloon0"));
+        Assert.False(Play.Obj("baloon0").activeSelf);
         Assert.NotNull(GameObject.Find("pop(Clone)"));
         Assert.Equal(1, Play.Sounds("goodFX"));
         Assert.Equal(-1f, bar.position.y, 3);
@@ -84,5 +84,8 @@ public class AiurelCartTests
         Assert.Equal(5f, Play.Obj("camera").transform.position.x, 3);
         Play.Do("send countdown(Clone) TweenEvent go", "wait 1");
         Assert.Equal(12.24f, cart.position.x, 1);
+        Play.Do("wait 3");
+        Assert.Equal(4, Play.Sounds("goodFX"));
+        Assert.Equal(0f, bar.position.y, 3);
     }
 }

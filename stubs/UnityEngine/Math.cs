@@ -91,6 +91,8 @@ namespace UnityEngine
             this.w = w;
         }
 
+        public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+
         public static Quaternion Euler(float x, float y, float z)
         {
             double hx = x * Math.PI / 360.0, hy = y * Math.PI / 360.0, hz = z * Math.PI / 360.0;
