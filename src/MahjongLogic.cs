@@ -212,8 +212,8 @@ public class MahjongLogic : MainGameScript
         {
             selectedPair.piece1.gameObject.SetActive(false);
             selectedPair.piece2.gameObject.SetActive(false);
-            Instantiate(smileyObjectPrefab, selectedPair.piece1.transform.position, new Quaternion());
-            GameObject smiley = Instantiate(smileyObjectPrefab, selectedPair.piece2.transform.position, new Quaternion());
+            Instantiate(smileyObjectPrefab, selectedPair.piece1.transform.position, Quaternion.identity);
+            GameObject smiley = Instantiate(smileyObjectPrefab, selectedPair.piece2.transform.position, Quaternion.identity);
             // 25.09.2020 we need to destroy the smilies after a while for the sake of gameplay. A delegate when the smiley is done - a prefab did the effect is done.
             // if the player is fast enough, he might get some unnecesassary artifacts
             smiley.GetComponent<ParticleSystemCleaner>().ParticleSystemDone += goodEffectDone;

@@ -306,9 +306,8 @@ public class PieClock : MainGameScript {
     void restartRoationMin0(GameObject curMin)
     {
        
-         // An all-zero Quaternion is not a unit rotation; the next tween to -360 sets the angle
-         // anyway, so the hand keeps turning from its resting pose.
-         curMin.transform.rotation = new Quaternion(0, 0, 0, 0);
+         // Back to its resting pose, from which the next tween turns the hand once more.
+         curMin.transform.rotation = Quaternion.identity;
          curMin.transform.DORotate(new Vector3(0, 0, -360), 4, RotateMode.FastBeyond360)
            .SetDelay(1.6f)
            .SetEase(Ease.Linear).OnComplete(() =>
@@ -344,7 +343,7 @@ public class PieClock : MainGameScript {
 
     void restartRoationMin1(GameObject curMin)
     {     
-        curMin.transform.rotation = new Quaternion(0, 0, 0, 0);
+        curMin.transform.rotation = Quaternion.identity;
         curMin.transform.DORotate(new Vector3(0, 0, -360), 4, RotateMode.FastBeyond360)
           .SetDelay(1.6f)
           .SetEase(Ease.Linear).OnComplete(() =>
@@ -373,7 +372,7 @@ public class PieClock : MainGameScript {
 
     void restartRoationMin2(GameObject curMin)
     {     
-        curMin.transform.rotation = new Quaternion(0, 0, 0, 0);
+        curMin.transform.rotation = Quaternion.identity;
         curMin.transform.DORotate(new Vector3(0, 0, -360), 4, RotateMode.FastBeyond360)
           .SetDelay(1.6f)
           .SetEase(Ease.Linear).OnComplete(() =>
@@ -401,7 +400,7 @@ public class PieClock : MainGameScript {
     void restartRoationMin3(GameObject curMin)
     {
         
-            curMin.transform.rotation = new Quaternion(0, 0, 0, 0);
+            curMin.transform.rotation = Quaternion.identity;
             curMin.transform.DORotate(new Vector3(0, 0, -360), 4, RotateMode.FastBeyond360)
               .SetDelay(1.6f)
               .SetEase(Ease.Linear).OnComplete(() =>
