@@ -18,7 +18,8 @@ public class MahjongPair {
 	}
 
        public override int GetHashCode() {
-        return base.GetHashCode();
+        // Order does not matter here either, so equal pairs hash alike.
+        return piece1.GetHashCode() ^ piece2.GetHashCode();
     }
 
 }

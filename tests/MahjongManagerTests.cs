@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -31,6 +32,15 @@ public class MahjongManagerTests
             Assert.Equal(Letter("a" + 2 * k) / 2, Letter("a" + (2 * k + 1)) / 2);
         }
         Assert.Equal(3, new[] { Letter("a0") / 2, Letter("a2") / 2, Letter("a4") / 2 }.Distinct().Count());
+    }
+
+    [Fact]
+    public void APairOfTwoPiecesIsOneKeyInEitherOrder()
+    {
+        Play.Start("MahjongManager");
+        MahjongPiece a = Play.Obj("a0").GetComponent<MahjongPiece>();
+        MahjongPiece b = Play.Obj("a1").GetComponent<MahjongPiece>();
+        Assert.Single(new HashSet<MahjongPair> { new MahjongPair(a, b), new MahjongPair(b, a), new MahjongPair(a, b) });
     }
 
     [Fact]
