@@ -118,9 +118,11 @@ public class CarGame : MainGameScript
 
 	public void hitSomething(GameObject other)
 	{
-		// Lane arrow objects share this path and are not obstacles.
-		if (other.name == "left" || other.name == "right")
+		// Lane arrow objects share this path and are not obstacles; after a crash the taxi
+		// neither steers nor hits again.
+		if (other.name == "left" || other.name == "right" || isDead)
 			return;
+		isDead = true;
         
 		GameObject curBang = Instantiate(bangEffect);
 		curBang.transform.position = new Vector3(taxi.transform.position.x, taxi.transform.position.y + 3.6f, 0.0f);
@@ -141,6 +143,9 @@ public class CarGame : MainGameScript
 
 	void endGameGood()
 	{
+		// A crash already ends the game as lost.
+		if (isDead)
+			return;
 		for (int i = 0; i < obstacles.Length; ++i)
 		{
 			Destroy(obstacles[i]);
