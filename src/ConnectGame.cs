@@ -765,6 +765,8 @@ public class ConnectGame : MainGameScript
 			winCandies[i].GetComponent<_2dxFX_Negative>().enabled = true;
 		}
 		
+		// A full grid and a computer line can both bring the bad outro; the game ends once.
+		CancelInvoke("endGameBad");
 		Invoke ("endGameBad",1f);
 	}
 	void endGameBad()
