@@ -69,7 +69,7 @@ public class PawsGame : MainGameScript {
             // Keeps the camera z so that only x and y tween.
             v.z = myCamera.transform.position.z;
             myCamera.transform.DOMove(v,cameraMoveSpeed).SetEase(Ease.Linear).OnComplete(doneStageChange);
-            // Blocks good clicks until the camera move ends. Bad clicks do not check this flag.
+            // Blocks clicks until the camera move ends, and for good after the last stage.
             canClick = false;
             sManager.Play(clickFXClip);
         }
@@ -118,9 +118,8 @@ public class PawsGame : MainGameScript {
 
     private void badClick(GameObject targetObject,MouseEventType type)
     {
-        // No canClick check, so wrong paws still cost lives during a camera move or after the good
-        // ending has started.
-        if(type == MouseEventType.DOWN)
+        // canClick keeps wrong paws from costing lives during a camera move or the good ending.
+        if(type == MouseEventType.DOWN && canClick)
         {
             if(lifeHUD.decreaseLifes() == 0)
             {
