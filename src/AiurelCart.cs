@@ -97,7 +97,7 @@ public class AiurelCart : MainGameScript
 
     void gameReloader(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MOUSE_UP && canClickOnReload)
+        if (type == MouseEventType.UP && canClickOnReload)
         {
             Debug.Log("reload");
             dead = true;

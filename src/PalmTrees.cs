@@ -132,7 +132,7 @@ public class PalmTrees : MainGameScript
 	}
 
 	private void reloadSound(GameObject targetGameObject, MouseEventType type){
-		if (type == MouseEventType.EventType_MouseDown) {
+		if (type == MouseEventType.DOWN) {
 			// canClick is false while the prompt plays, so a replay cannot be stacked on one
 			// already running.
 			if (canClick) {
@@ -162,7 +162,7 @@ public class PalmTrees : MainGameScript
 	}
 
 	private void check(GameObject target, MouseEventType type){
-		if (type == MouseEventType.EventType_MouseDown) {
+		if (type == MouseEventType.DOWN) {
 			if (canClickOnCheck) {
 				// The check button's position in checkBtns gives the column, so checkBtns, numbers
 				// and allCol must share one order.
@@ -228,7 +228,7 @@ public class PalmTrees : MainGameScript
 	}
 
 	private void selectTree(GameObject target, MouseEventType type){
-		if (type == MouseEventType.EventType_MouseDown) {
+		if (type == MouseEventType.DOWN) {
 			if (canClick) {
 				// The palm button toggles between selected and unselected. Trees can only be
 				// placed while it is selected, and the outline shows that state.
@@ -246,7 +246,7 @@ public class PalmTrees : MainGameScript
 	}
 
 	private void treePlace(GameObject target, MouseEventType type){
-		if (type == MouseEventType.EventType_MouseDown) {
+		if (type == MouseEventType.DOWN) {
                 // Tiles already punished for a wrong column are ignored, so the same tile cannot
                 // cost a life twice.
                 if (canClickOnPlace && (!clickedAlready.Contains(target)))

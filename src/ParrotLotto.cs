@@ -464,7 +464,7 @@ public class ParrotLotto : MainGameScript
 	{
 		// Only a mouse-up on a not yet rejected card counts; canClick blocks input during the
 		// pause after a right pick or the final wrong one.
-		if (type == MouseEventType.MOUSE_UP && canClick && !clickedAlready.Contains(target))
+		if (type == MouseEventType.UP && canClick && !clickedAlready.Contains(target))
 		{
 
 			int i = 0;

@@ -82,7 +82,7 @@ public class PipeGame : MainGameScript
 
 	private void handlePipeClick(GameObject target, MouseEventType type)
 	{
-		if (type == MouseEventType.EventType_MouseDown)
+		if (type == MouseEventType.DOWN)
 		{
             if (canClick)
             {

@@ -6,9 +6,7 @@ namespace EduUtils.Events
     {
         DOWN,
         UP,
-        CLICK,
-        EventType_MouseDown = DOWN,
-        MOUSE_UP = UP
+        CLICK
     }
 
     public class GenericMouseEvent<T>
