@@ -10,11 +10,11 @@ public class MahjongPair {
 	}
 
     /// <summary>
-    /// Order does not matter: (a,b) equals (b,a). Casting throws if bObj is not a MahjongPair.
+    /// Order does not matter: (a,b) equals (b,a). Casting throws if obj is not a MahjongPair.
     /// </summary>
-    public override bool Equals(object bObj){
-    	MahjongPair oBoardCoord = (MahjongPair)bObj;
-    	return (oBoardCoord.piece1 == piece1 && oBoardCoord.piece2 == piece2) || (oBoardCoord.piece1 == piece2 && oBoardCoord.piece2 == piece1);
+    public override bool Equals(object obj){
+    	MahjongPair other = (MahjongPair)obj;
+    	return (other.piece1 == piece1 && other.piece2 == piece2) || (other.piece1 == piece2 && other.piece2 == piece1);
 	}
 
        public override int GetHashCode() {
