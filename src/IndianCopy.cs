@@ -105,20 +105,19 @@ public class IndianCopy : MainGameScript
             // One check per change: the done button stays off until dressUp sets canClickOnCheck
             // again, so repeated clicks cannot drain lives.
             canClickOnCheck = false;
-            // Despite its name, allDone is true when any slot is not worn yet or differs from the
-            // model.
-            bool allDone = false;
+            // True when any slot is not worn yet or differs from the model.
+            bool mismatch = false;
 
             // Fixed at 4, so Indian and Aiurel must each hold at least four entries.
             for (int i = 0; i < 4; i++)
             {
                 if (!Aiurel[i].activeSelf || Indian[i].GetComponent<ObjectSequence>().CurrentChildIndex != Aiurel[i].GetComponent<ObjectSequence>().CurrentChildIndex)
                 {
-                    allDone = true;
+                    mismatch = true;
                 }
             }
 
-            if (!allDone)
+            if (!mismatch)
             {
                 Debug.Log("end game good");
                 // Blocks further dressing and panel moves during the 1.5 s delay before goodEnd.
