@@ -126,8 +126,8 @@ public class findThePicture : MainGameScript
         ArrayUtils.randomizeSameOrder(ref buttons);
         ArrayUtils.randomizeSameOrder(ref hightlight);
 
-        Randomizer corOrFalshRand;
-        Randomizer falshOrCorRand;
+        Randomizer correctFrRand;
+        Randomizer wrongFrRand;
 
         Randomizer grChooseRand = new Randomizer(0, 1, false);
 
@@ -138,224 +138,224 @@ public class findThePicture : MainGameScript
         //alegeam intre ce silabe poate fi in imagine
         if (grNr == 0)
         {
-            corOrFalshRand = new Randomizer(0, 1, false);
-            falshOrCorRand = new Randomizer(2, 38, false);
+            correctFrRand = new Randomizer(0, 1, false);
+            wrongFrRand = new Randomizer(2, 38, false);
         }
         else if (grNr == 1)
         {
-            corOrFalshRand = new Randomizer(2, 7, false);
+            correctFrRand = new Randomizer(2, 7, false);
 
             // One coin flip per round picks the range below or above the block, so both wrong
             // pictures come from the same side.
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 1, false);
+                wrongFrRand = new Randomizer(0, 1, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(8, 38, false);
+                wrongFrRand = new Randomizer(8, 38, false);
             }
 
         }
         else if (grNr == 2)
         {
-            corOrFalshRand = new Randomizer(8, 9, false);
+            correctFrRand = new Randomizer(8, 9, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 7, false);
+                wrongFrRand = new Randomizer(0, 7, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(10, 38, false);
+                wrongFrRand = new Randomizer(10, 38, false);
             }
 
         }
         else if (grNr == 3)
         {
-            corOrFalshRand = new Randomizer(10, 13, false);
+            correctFrRand = new Randomizer(10, 13, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 9, false);
+                wrongFrRand = new Randomizer(0, 9, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(14, 38, false);
+                wrongFrRand = new Randomizer(14, 38, false);
             }
 
         }
         else if (grNr == 4)
         {
-            corOrFalshRand = new Randomizer(14, 16, false);
+            correctFrRand = new Randomizer(14, 16, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 13, false);
+                wrongFrRand = new Randomizer(0, 13, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(17, 38, false);
+                wrongFrRand = new Randomizer(17, 38, false);
             }
 
         }
         else if (grNr == 5)
         {
-            corOrFalshRand = new Randomizer(17, 19, false);
+            correctFrRand = new Randomizer(17, 19, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 16, false);
+                wrongFrRand = new Randomizer(0, 16, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(20, 38, false);
+                wrongFrRand = new Randomizer(20, 38, false);
             }
 
         }
         else if (grNr == 6)
         {
-            corOrFalshRand = new Randomizer(20, 21, false);
+            correctFrRand = new Randomizer(20, 21, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 19, false);
+                wrongFrRand = new Randomizer(0, 19, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(22, 38, false);
+                wrongFrRand = new Randomizer(22, 38, false);
             }
 
         }
         else if (grNr == 7)
         {
-            corOrFalshRand = new Randomizer(22, 23, false);
+            correctFrRand = new Randomizer(22, 23, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 21, false);
+                wrongFrRand = new Randomizer(0, 21, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(24, 38, false);
+                wrongFrRand = new Randomizer(24, 38, false);
             }
 
         }
         else if (grNr == 8)
         {
-            corOrFalshRand = new Randomizer(24, 26, false);
+            correctFrRand = new Randomizer(24, 26, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 23, false);
+                wrongFrRand = new Randomizer(0, 23, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(27, 38, false);
+                wrongFrRand = new Randomizer(27, 38, false);
             }
 
         }
         else if (grNr == 9)
         {
-            corOrFalshRand = new Randomizer(27, 28, false);
+            correctFrRand = new Randomizer(27, 28, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 26, false);
+                wrongFrRand = new Randomizer(0, 26, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(29, 38, false);
+                wrongFrRand = new Randomizer(29, 38, false);
             }
 
         }
         else if (grNr == 10)
         {
-            corOrFalshRand = new Randomizer(29, 30, false);
+            correctFrRand = new Randomizer(29, 30, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 28, false);
+                wrongFrRand = new Randomizer(0, 28, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(31, 38, false);
+                wrongFrRand = new Randomizer(31, 38, false);
             }
 
         }
         else if (grNr == 11)
         {
-            corOrFalshRand = new Randomizer(31, 32, false);
+            correctFrRand = new Randomizer(31, 32, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 30, false);
+                wrongFrRand = new Randomizer(0, 30, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(33, 38, false);
+                wrongFrRand = new Randomizer(33, 38, false);
             }
 
         }
         else if (grNr == 12)
         {
-            corOrFalshRand = new Randomizer(33, 34, false);
+            correctFrRand = new Randomizer(33, 34, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 32, false);
+                wrongFrRand = new Randomizer(0, 32, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(35, 38, false);
+                wrongFrRand = new Randomizer(35, 38, false);
             }
 
         }
         else if (grNr == 13)
         {
-            corOrFalshRand = new Randomizer(35, 36, false);
+            correctFrRand = new Randomizer(35, 36, false);
 
             int grChoose = grChooseRand.getRandom(false);
             if (grChoose == 0)
             {
-                falshOrCorRand = new Randomizer(0, 34, false);
+                wrongFrRand = new Randomizer(0, 34, false);
             }
             else
             {
-                falshOrCorRand = new Randomizer(37, 38, false);
+                wrongFrRand = new Randomizer(37, 38, false);
             }
 
         }
         else
         {
-            corOrFalshRand = new Randomizer(37, 38, false);
-            falshOrCorRand = new Randomizer(0, 36, false);
+            correctFrRand = new Randomizer(37, 38, false);
+            wrongFrRand = new Randomizer(0, 36, false);
         }
 
 
         // The correct frame always goes to pictures[0]; the shuffle above is what puts it in a
         // random slot.
-        corFr = corOrFalshRand.getRandom(false);
+        corFr = correctFrRand.getRandom(false);
         pictures[0].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)corFr;
 
         // The two wrong frames are drawn independently, so they can be the same frame.
         for (int i = 1; i < 3; ++i)
         {
 
-            int falshFr = falshOrCorRand.getRandom(false);
-            pictures[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)falshFr;
+            int wrongFr = wrongFrRand.getRandom(false);
+            pictures[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)wrongFr;
 
 
         }
