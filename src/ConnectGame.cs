@@ -671,13 +671,13 @@ public class ConnectGame : MainGameScript
 		
 		
 		//verif
-		int nrOfADj = 0;
+		int nrOfAdj = 0;
 		string checkThis = string.Empty;
 		for(int i = 0; i < allPos.Count; i++)
 		{
 			string[] coordonates = allPos[i].Split(',');
 			
-			nrOfADj = 0;
+			nrOfAdj = 0;
 			checkThis = string.Empty;
 			winCandies = new List<GameObject>();
 			for(int j = 0; j < coordonates.Length; j++)
@@ -688,7 +688,7 @@ public class ConnectGame : MainGameScript
 				
 				if(allCol[colIndex].Count-1 < rowIndex)
 				{
-					nrOfADj = 0;
+					nrOfAdj = 0;
 					checkThis = string.Empty;
 					winCandies = new List<GameObject>();
 					
@@ -699,7 +699,7 @@ public class ConnectGame : MainGameScript
 					
 					checkThis = allCol[colIndex][rowIndex].name.Substring(0, 9);
 					winCandies = new List<GameObject>();
-					nrOfADj = 1;
+					nrOfAdj = 1;
 					winCandies.Add(allCol[colIndex][rowIndex]);
 				}
 				else
@@ -708,15 +708,15 @@ public class ConnectGame : MainGameScript
 				{
 					checkThis = allCol[colIndex][rowIndex].name.Substring(0, 9);
 					winCandies = new List<GameObject>();
-					nrOfADj = 1;
+					nrOfAdj = 1;
 					winCandies.Add(allCol[colIndex][rowIndex]);
 				}
 				else{
-					nrOfADj++;
+					nrOfAdj++;
 					winCandies.Add(allCol[colIndex][rowIndex]);
 					}
 					
-					if(nrOfADj == 4)
+					if(nrOfAdj == 4)
 						break;
 					
 				}
@@ -724,13 +724,13 @@ public class ConnectGame : MainGameScript
 			}
 			
 			// Stops at the first complete diagonal so winCandies keeps its cells.
-			if(nrOfADj == 4)
+			if(nrOfAdj == 4)
 						break;
 			
 		}
 		
 		
-		if(nrOfADj >= 4)
+		if(nrOfAdj >= 4)
 			return checkThis;
 		return string.Empty;
 	}
@@ -745,8 +745,8 @@ public class ConnectGame : MainGameScript
 			winCandies[i].GetComponent<_2dxFX_Negative>().enabled = true;
 		}
 		
-		GameObject tgss = GameObject.Instantiate(effect) as GameObject;
-		tgss.transform.position = new Vector3(0,-1,0);
+		GameObject eff = GameObject.Instantiate(effect) as GameObject;
+		eff.transform.position = new Vector3(0,-1,0);
 		
 		sManager.Play(goodFXClip);
 		Invoke ("endGameGood",1f);

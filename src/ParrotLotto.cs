@@ -483,8 +483,8 @@ public class ParrotLotto : MainGameScript
 					sManager.Play(goodFXClip);
 					halfCardUp[counter].GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_Outline>().enabled = false;
 					target.SetActive(false);
-					var euu = Instantiate(effect);
-					euu.transform.position = effectPos[counter];
+					var eff = Instantiate(effect);
+					eff.transform.position = effectPos[counter];
 					// Delay lets the good animation play before the full card is revealed.
 					Invoke("showUp", 0.5f);
 				}
@@ -520,8 +520,8 @@ public class ParrotLotto : MainGameScript
 					halfCardUp[counter].GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_Outline>().enabled = false;
 					target.SetActive(false);
 					circlesDown[i].SetActive(false);
-					var euu = Instantiate(effect);
-					euu.transform.position = effectPos[counter];
+					var eff = Instantiate(effect);
+					eff.transform.position = effectPos[counter];
 					Invoke("showUp", 0.5f);
 				}
 				else
