@@ -156,7 +156,7 @@ public class AiurelCart : MainGameScript
         bar.position = new Vector3(bar.position.x, b);
     }
 
-    void doneCountDown(string argumeny)
+    void doneCountDown(string argument)
     {
         canClickOnReload = true;
         dead = false;
