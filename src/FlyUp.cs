@@ -187,11 +187,11 @@ public class FlyUp : MainGameScript
 
                     // Progress runs 0 to 1 over 160 units from y -4.11; for example y 75.89 gives
                     // (80*100/160)/100 = 0.5.
-                    float temp = (((aiurel.transform.position.y + 4.11f) * 100) / 160) / 100;
+                    float barPercentage = (((aiurel.transform.position.y + 4.11f) * 100) / 160) / 100;
 
                     // Moves the bar from its start y toward 0 in proportion; with start -2 and
                     // progress 0.5 the bar sits at -1.
-                    float height = progressBarInitialY + ((-1) * progressBarInitialY) * temp;
+                    float height = progressBarInitialY + ((-1) * progressBarInitialY) * barPercentage;
 
                     bar.localPosition = new Vector3(bar.localPosition.x, height, 0);
 

@@ -129,11 +129,11 @@ public class LampionGame : MainGameScript {
         if(!isDead)
         {
             // Maps height to a 0..1 fraction: y = -2.75 gives 0, and y = 100.25 gives 1.
-            float p = ((lampion.transform.position.y+2.75f)*100f/103f)/100f;
-            // Bar moves from its starting y toward 0 as p grows. With a start of -3 and p = 0.5, v
-            // = -1.5.
-            float v = progressBarInitialY+-1*progressBarInitialY*p;
-            bar.localPosition = new Vector3(bar.localPosition.x,v,0);
+            float barPercentage = ((lampion.transform.position.y+2.75f)*100f/103f)/100f;
+            // Bar moves from its starting y toward 0 as barPercentage grows. With a start of -3 and
+            // barPercentage 0.5, height is -1.5.
+            float height = progressBarInitialY+-1*progressBarInitialY*barPercentage;
+            bar.localPosition = new Vector3(bar.localPosition.x,height,0);
 
             // The lantern and both cameras rise by the same step, so the lantern keeps a fixed
             // place on screen. The step is per frame, so climb speed follows frame rate.
