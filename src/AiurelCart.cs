@@ -82,7 +82,7 @@ public class AiurelCart : MainGameScript
 
         // The bar starts below zero and rises to zero after every balloon: e.g. start y -5 with 10
         // balloons moves it 0.5 per pop.
-        progressBarIncreaseValue = -1f * progressBarInitialY / (float)baloons.Length;
+        progressBarIncreaseValue = -1f * progressBarInitialY / baloons.Length;
 
         Debug.Log("Total number of baloons:" + baloons.Length);
 

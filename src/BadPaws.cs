@@ -19,7 +19,7 @@ public class BadPaws : MonoBehaviour {
         {
             // Children are picked from the range 1 to 5.
             os.CurrentChildIndex = (uint)badPawRandom.getRandom(false);
-            os.gameObject.transform.eulerAngles = new Vector3(0,0,(float)rotationRandom.getRandom(false));
+            os.gameObject.transform.eulerAngles = new Vector3(0,0,rotationRandom.getRandom(false));
         }
     }
 }

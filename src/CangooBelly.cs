@@ -118,7 +118,7 @@ public class CangooBelly : MainGameScript
 		// kangoo.
 		if(counter < 3)
 		{
-			curObject = GameObject.Instantiate(aiurel) as GameObject;
+			curObject = GameObject.Instantiate(aiurel);
 		}
 		
 		else if(counter < 5 && counter > 2)
@@ -126,11 +126,11 @@ public class CangooBelly : MainGameScript
 			int choice = ranTypeRand.getRandom();
 			if(choice == 0)
 			{
-				curObject = GameObject.Instantiate(aiurel) as GameObject;
+				curObject = GameObject.Instantiate(aiurel);
 			}
 			else
 			{
-				curObject = GameObject.Instantiate(kangoo) as GameObject;
+				curObject = GameObject.Instantiate(kangoo);
 			}
 		}
 		
@@ -139,11 +139,11 @@ public class CangooBelly : MainGameScript
 			int choice = ranTypeRand.getRandom();
 			if(choice == 0)
 			{
-				curObject = GameObject.Instantiate(aiurel) as GameObject;
+				curObject = GameObject.Instantiate(aiurel);
 			}
 			else
 			{
-				curObject = GameObject.Instantiate(kangoo) as GameObject;
+				curObject = GameObject.Instantiate(kangoo);
 			}
 		}
 		
@@ -152,11 +152,11 @@ public class CangooBelly : MainGameScript
 			int choice = ranTypeRand.getRandom();
 			if(choice == 0)
 			{
-				curObject = GameObject.Instantiate(aiurel) as GameObject;
+				curObject = GameObject.Instantiate(aiurel);
 			}
 			else
 			{
-				curObject = GameObject.Instantiate(kangoo) as GameObject;
+				curObject = GameObject.Instantiate(kangoo);
 			}
 		}
 		
@@ -210,7 +210,7 @@ public class CangooBelly : MainGameScript
 			
 			splashNr = splashRand.getRandom();
 			
-			splash = GameObject.Instantiate(allSplash[splashNr]) as GameObject;
+			splash = GameObject.Instantiate(allSplash[splashNr]);
 			
 			splash.transform.position = new Vector3(target.transform.position.x, (target.transform.position.y + 0.7f), 0f);
 			

@@ -81,10 +81,10 @@ public class ConnectGame : MainGameScript
 		
 		// The computer candy starts on the left and the player candy on the right, each waiting at
 		// its start point until moved over a column.
-		currentComputerCandy = GameObject.Instantiate(computerCandy) as GameObject;
+		currentComputerCandy = GameObject.Instantiate(computerCandy);
 		currentComputerCandy.transform.position = initPosComputer;
 		
-		currentPlayerCandy = GameObject.Instantiate(playerCandy) as GameObject;
+		currentPlayerCandy = GameObject.Instantiate(playerCandy);
 		currentPlayerCandy.transform.position = initPosPlayer;
 		currentPlayerCandy.GetComponent<_2dxFX_Negative>().enabled = false;
 	
@@ -192,7 +192,7 @@ public class ConnectGame : MainGameScript
 		// Turning off kinematic lets the Rigidbody2D fall under gravity into the column.
 		currentPlayerCandy.GetComponent<Rigidbody2D>().isKinematic = false;
 		
-		currentPlayerCandy = GameObject.Instantiate(playerCandy) as GameObject;
+		currentPlayerCandy = GameObject.Instantiate(playerCandy);
 		currentPlayerCandy.transform.position = initPosPlayer;
 		currentPlayerCandy.GetComponent<_2dxFX_Negative>().enabled = true;
 		currentComputerCandy.GetComponent<_2dxFX_Negative>().enabled = false;
@@ -462,7 +462,7 @@ public class ConnectGame : MainGameScript
 		
 		currentComputerCandy.GetComponent<Rigidbody2D>().isKinematic = false;
 		
-		currentComputerCandy = GameObject.Instantiate(computerCandy) as GameObject;
+		currentComputerCandy = GameObject.Instantiate(computerCandy);
 		currentComputerCandy.transform.position = initPosComputer;
 		
 		currentPlayerCandy.GetComponent<_2dxFX_Negative>().enabled = false;
@@ -745,7 +745,7 @@ public class ConnectGame : MainGameScript
 			winCandies[i].GetComponent<_2dxFX_Negative>().enabled = true;
 		}
 		
-		GameObject eff = GameObject.Instantiate(effect) as GameObject;
+		GameObject eff = GameObject.Instantiate(effect);
 		eff.transform.position = new Vector3(0,-1,0);
 		
 		sManager.Play(goodFXClip);

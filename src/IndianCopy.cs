@@ -68,7 +68,7 @@ public class IndianCopy : MainGameScript
         // entries as buttons.
         for (int i = 0; i < buttons.Length; i++)
         {
-            buttons[i].AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(showOrHide);
+            buttons[i].AddComponent<MouseEventSystem>().MouseEvent += showOrHide;
             Aiurel[i].SetActive(false);
         }
 
@@ -83,11 +83,11 @@ public class IndianCopy : MainGameScript
         {
             for (int i = 0; i < allSmall[j].Length; i++)
             {
-                allSmall[j][i].AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(dressUp);
+                allSmall[j][i].AddComponent<MouseEventSystem>().MouseEvent += dressUp;
             }
         }
 
-        doneBtn.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(check);
+        doneBtn.AddComponent<MouseEventSystem>().MouseEvent += check;
 
         // The model is randomised only after all handlers are attached; a check before any dressUp
         // click is blocked by canClickOnCheck starting false.

@@ -113,8 +113,8 @@ public class IndianTent : MainGameScript
         // Small and big arrays for a level must have equal length, as the same i indexes both.
         for (int i = 0; i < allBigParts[lvlNr].Length; i++)
         {
-            allBigParts[lvlNr][i].AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(bigSelector);
-            allSmallParts[lvlNr][i].AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(smallSelector);
+            allBigParts[lvlNr][i].AddComponent<MouseEventSystem>().MouseEvent += bigSelector;
+            allSmallParts[lvlNr][i].AddComponent<MouseEventSystem>().MouseEvent += smallSelector;
 
             randomIndex = smallPieceFrRand.getRandom(false);
 

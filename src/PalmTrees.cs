@@ -498,7 +498,7 @@ public class PalmTrees : MainGameScript
 			curTree.transform.DOScale (new Vector3 (0.4251801f, 0.4251801f, 0), 0.5f).SetEase (Ease.Linear);
 		}
 		// The dust effect is spawned at the tree's world position and is not parented to it.
-		GameObject instantiatedObject = Instantiate (dustEffect) as GameObject;
+		GameObject instantiatedObject = Instantiate (dustEffect);
 		instantiatedObject.transform.position = curTree.transform.position;
 	}
 
