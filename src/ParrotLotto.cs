@@ -167,8 +167,7 @@ public class ParrotLotto : MainGameScript
 		if (correctFrames[counter] < 4)
 		{
 			Randomizer rand1 = new Randomizer(0, 3);
-			int fr1 = 0;
-			fr1 = rand1.getRandom();
+			int fr1 = rand1.getRandom();
 
 			// Retries until it differs from the correct frame; each block has three other frames,
 			// so it ends.
@@ -204,8 +203,7 @@ public class ParrotLotto : MainGameScript
 		else if (correctFrames[counter] < 8 && correctFrames[counter] > 3)
 		{
 			Randomizer rand1 = new Randomizer(4, 7);
-			int fr1 = 0;
-			fr1 = rand1.getRandom();
+			int fr1 = rand1.getRandom();
 
 			while (fr1 == correctFrames[counter])
 			{
@@ -223,8 +221,7 @@ public class ParrotLotto : MainGameScript
 				{
 
 					Randomizer rand2 = new Randomizer(0, 3);
-					int fr2 = 0;
-					fr2 = rand2.getRandom();
+					int fr2 = rand2.getRandom();
 
 					halfCardDown[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)fr2;
 
@@ -232,8 +229,7 @@ public class ParrotLotto : MainGameScript
 				else
 				{
 					Randomizer rand2 = new Randomizer(8, 19);
-					int fr2 = 0;
-					fr2 = rand2.getRandom();
+					int fr2 = rand2.getRandom();
 					if (fr2 != correctFrames[counter] + 4)
 					{
 						halfCardDown[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)fr2;
@@ -249,8 +245,7 @@ public class ParrotLotto : MainGameScript
 		else if (correctFrames[counter] < 12 && correctFrames[counter] > 7)
 		{
 			Randomizer rand1 = new Randomizer(8, 11);
-			int fr1 = 0;
-			fr1 = rand1.getRandom();
+			int fr1 = rand1.getRandom();
 
 			while (fr1 == correctFrames[counter])
 			{
@@ -268,8 +263,7 @@ public class ParrotLotto : MainGameScript
 				{
 
 					Randomizer rand2 = new Randomizer(0, 7);
-					int fr2 = 0;
-					fr2 = rand2.getRandom();
+					int fr2 = rand2.getRandom();
 
 					halfCardDown[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)fr2;
 
@@ -277,8 +271,7 @@ public class ParrotLotto : MainGameScript
 				else
 				{
 					Randomizer rand2 = new Randomizer(12, 19);
-					int fr2 = 0;
-					fr2 = rand2.getRandom();
+					int fr2 = rand2.getRandom();
 					if (fr2 != correctFrames[counter] + 4)
 					{
 						halfCardDown[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)fr2;
@@ -294,8 +287,7 @@ public class ParrotLotto : MainGameScript
 		else if (correctFrames[counter] < 16 && correctFrames[counter] > 11)
 		{
 			Randomizer rand1 = new Randomizer(12, 15);
-			int fr1 = 0;
-			fr1 = rand1.getRandom();
+			int fr1 = rand1.getRandom();
 
 			while (fr1 == correctFrames[counter])
 			{
@@ -313,8 +305,7 @@ public class ParrotLotto : MainGameScript
 				{
 
 					Randomizer rand2 = new Randomizer(0, 11);
-					int fr2 = 0;
-					fr2 = rand2.getRandom();
+					int fr2 = rand2.getRandom();
 
 					halfCardDown[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)fr2;
 
@@ -322,8 +313,7 @@ public class ParrotLotto : MainGameScript
 				else
 				{
 					Randomizer rand2 = new Randomizer(16, 19);
-					int fr2 = 0;
-					fr2 = rand2.getRandom();
+					int fr2 = rand2.getRandom();
 					if (fr2 != correctFrames[counter] + 4)
 					{
 						halfCardDown[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)fr2;
@@ -341,8 +331,7 @@ public class ParrotLotto : MainGameScript
 			// The last block has no block above, so slot 2 takes the block below, e.g. 18 gives
 			// 14.
 			Randomizer rand1 = new Randomizer(16, 19);
-			int fr1 = 0;
-			fr1 = rand1.getRandom();
+			int fr1 = rand1.getRandom();
 
 			while (fr1 == correctFrames[counter])
 			{
@@ -429,7 +418,7 @@ public class ParrotLotto : MainGameScript
 		{
 			halfCardDown[3].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)(correctFrames[counter]+1);
 		}
-		else if (correctFrames[counter] == 3 || correctFrames[counter] == 7 || correctFrames[counter] == 7 || correctFrames[counter] == 11
+		else if (correctFrames[counter] == 3 || correctFrames[counter] == 7 || correctFrames[counter] == 11
 		         || correctFrames[counter] == 15 || correctFrames[counter] == 19)
 		{
 			halfCardDown[3].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)(correctFrames[counter] - 1);
@@ -467,10 +456,9 @@ public class ParrotLotto : MainGameScript
 		if (type == MouseEventType.UP && canClick && !clickedAlready.Contains(target))
 		{
 
-			int i = 0;
 			// Position of the clicked card after shuffling; used to find the number circle paired
 			// with it.
-			i = System.Array.IndexOf(halfCardDown, target);
+			int i = System.Array.IndexOf(halfCardDown, target);
 
 			if (DificultyLevel.SelectedDifficulty == 0)
 			{
