@@ -149,8 +149,8 @@ public class PopcornCatcher : MainGameScript
                 CancelInvoke();
                 aiurel.gameObject.GetComponent<BoxCollider2D>().enabled = false;
 
-                // One effect per entry of effectPos; the loop bound must match its length of 5.
-                for (int i = 0; i < 5; ++i)
+                // One effect per entry of effectPos.
+                for (int i = 0; i < effectPos.Length; ++i)
                 {
                     GameObject curEffect = Instantiate(endEffect);
                     curEffect.transform.position = effectPos[i];
