@@ -460,7 +460,7 @@ public class PalmTrees : MainGameScript
                         Debug.Log("bad column");
                         // Added before the life is taken, so repeat clicks on this tile are
                         // ignored even if lives remain.
-                        clickedAlready.Add(target); ;
+                        clickedAlready.Add(target);
 
                         if (lifeHUD.decreaseLifes() == 0)
                         {
