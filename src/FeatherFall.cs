@@ -50,8 +50,7 @@ public class FeatherFall : MainGameScript
 		sManager.getLayerByName("BACKGROUND").Volume = 0.126f;
 
 		// start BACKGROUND SOUND for this game in loop
-		var bgSound = sManager.Play(bgClip);
-		bgSound.loop = true;
+		sManager.Play(bgClip).loop = true;
 
 		// 18.01.2021 hide all the useless arrow because we don't need them anymore in this game
 		for(int j = 0; j < 2; j++ )

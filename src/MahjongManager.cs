@@ -23,8 +23,7 @@ public class MahjongManager : MainGameScript
 
         sManager.getLayerByName("BACKGROUND").Volume = 0.126f;
 
-        var bgSound = sManager.Play(bgClip);
-        bgSound.loop = true;
+        sManager.Play(bgClip).loop = true;
 
         RenderLevel();
     }

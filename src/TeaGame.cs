@@ -45,8 +45,7 @@ public class TeaGame : MainGameScript
 		sManager.getLayerByName("BACKGROUND").Volume = 0.126f;
 
 		// start BACKGROUND SOUND for this game in loop
-		var bgSound = sManager.Play(bgClip);
-		bgSound.loop = true;
+		sManager.Play(bgClip).loop = true;
 
 		for (int i = 0; i < teaBags.Length; i++)
 		{
