@@ -71,12 +71,12 @@ public class PipeGame : MainGameScript
 
         // Each pipe starts on a random variant from 1 to maxPipes, stored as 0 to maxPipes minus
         // 1.
-        Randomizer afterIndex = Randomizer.CreateRandomizer<RandomizerRules.SemiRandom>(1, maxPipes);
+        Randomizer pipeFrRand = Randomizer.CreateRandomizer<RandomizerRules.SemiRandom>(1, maxPipes);
         allPipeParents = this.grid.gameObject.GetComponentsInChildren<ObjectSequence>();
         foreach (ObjectSequence pipeParent in allPipeParents)
         {
             pipeParent.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += handlePipeClick;
-            pipeParent.CurrentChildIndex = (uint)(afterIndex.getRandom() - 1);
+            pipeParent.CurrentChildIndex = (uint)(pipeFrRand.getRandom() - 1);
         }
     }
 
